@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class EnemyFollower : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}

@@ -1,7 +1,6 @@
 using Photon.Pun;
 using System.Collections;
 using UnityEngine;
-using UnityEngine.Playables;
 
 public class devil_sniper_skill : skillSet
 {

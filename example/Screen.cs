@@ -1,0 +1,49 @@
+// What a client's screen shows, as text: where the things of the world are, and the active
+// texts, fields, bars, pictures and animations of the UI.
+using System.Linq;
+using System.Text;
+using Photon.Pun;
+using Stubs;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+    public static class Screen
+    {
+        public static string PathOf(GameObject g) => g.transform.parent == null ? g.name : PathOf(g.transform.parent.gameObject) + "/" + g.name;
+
+        public static string Show(World w)
+        {
+            var sb = new StringBuilder();
+            sb.AppendLine($"== client {w.name} ({w.player.NickName}), scene {w.scene}, {w.time:0.00} s ==");
+            foreach (var g in w.Objects.Where(g => g.activeInHierarchy && g.transform.parent == null))
+            {
+                if (g.GetComponent<Collider2D>() == null && g.GetComponent<SpriteRenderer>() == null) continue;
+                var pv = g.GetComponent<PhotonView>();
+                string owner = pv != null && pv.ViewID >= 1000 ? " of " + pv.Owner?.NickName : "";
+                sb.AppendLine($"{g.name}{owner} at {(Vector2)g.transform.position}");
+            }
+            foreach (var g in w.Objects.Where(g => g.activeInHierarchy))
+            {
+                string path = PathOf(g);
+                foreach (var c in g.GetComponents<Component>())
+                {
+                    string line = c switch
+                    {
+                        TMP_Text t when t.enabled && t.text != "" => t.text,
+                        TMP_InputField f => "[" + f.text + "]" + (f.isFocused ? " (typing)" : ""),
+                        Slider s => "bar " + s.value.ToString("0.00"),
+                        Image i when i.enabled && i.fillAmount < 1 => "fill " + i.fillAmount.ToString("0.00"),
+                        Image i when i.enabled && i.sprite != null => "picture " + i.sprite.name,
+                        Animation a when a.playing != "" => "playing " + a.playing,
+                        _ => null,
+                    };
+                    if (line != null) sb.AppendLine(path + ": " + line);
+                }
+            }
+            return sb.ToString().TrimEnd();
+        }
+    }
+}

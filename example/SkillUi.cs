@@ -1,0 +1,26 @@
+// The classes' skill-tree prefabs and the Player's gacha board.
+using UnityEngine;
+using static Example.Editor;
+
+namespace Example
+{
+    static class SkillUi
+    {
+        public static void BuildTrees()
+        {
+            foreach (var c in Data.Classes)
+            {
+                var tree = Ui(c.name + "SkillTree", null);
+                var controller = tree.Add<SkillTreeController>();
+                controller.detailBoard = Ui("DetailBoard", tree.transform, false);
+                controller.detailText = Label(controller.detailBoard.transform, "Text");
+                Register(tree);
+            }
+        }
+
+        public static void Build(GameObject player, uiPlayer ui, gachaSystem gacha)
+        {
+            Btn(ui.gachaBoard.transform, "Close", ui, "CloseGachaBoard");
+        }
+    }
+}

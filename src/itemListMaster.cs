@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class itemListMaster : MonoBehaviour
+{
+    public itemStruct[] itemList;
+}

@@ -20,7 +20,8 @@ namespace Example
   hold <key> <s>       hold a key down for s seconds
   mouse <x> <y>        put the mouse over the world point (x, y)
   click                click the mouse where it is, in the world
-  click <name>         click the named button (a name or the end of a path, e.g. SkillTreeBoard/Close)
+  click <name>         click the named button (a name or the end of a path, e.g. SkillTreeBoard/Close,
+                       or the text it shows, e.g. a skill's name in the skill list)
   type <field> <text>  type text into the named input field
   drag <from> <to>     drag the named slot onto another ('none' drops it nowhere)
   hover [<name>]       move the pointer onto the named object, or off it
@@ -64,7 +65,7 @@ namespace Example
                 case "click":
                     Unfocus();
                     if (a1 == null) { input.Press("mouse0"); Host.Step(1); return ""; }
-                    var button = Find(rest, g => g.GetComponent<Button>() != null)?.GetComponent<Button>();
+                    var button = (Find(rest, g => g.GetComponent<Button>() != null) ?? Find(rest, g => g.GetComponent<Button>() != null, byLabel: true))?.GetComponent<Button>();
                     if (button == null) return "no button " + rest;
                     input.pointerOverUI = true;
                     input.Press("mouse0");
@@ -100,9 +101,11 @@ namespace Example
 
         static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-        /// <summary>The first active object whose path is the name or ends with "/name".</summary>
-        public static GameObject Find(string name, Func<GameObject, bool> filter = null) =>
-            Host.Current.Objects.FirstOrDefault(g => g.activeInHierarchy && (filter == null || filter(g)) && (g.name == name || Screen.PathOf(g) == name || Screen.PathOf(g).EndsWith("/" + name)));
+        /// <summary>The first active object whose path is the name or ends with "/name" (or, byLabel, whose child shows that text).</summary>
+        public static GameObject Find(string name, Func<GameObject, bool> filter = null, bool byLabel = false) =>
+            Host.Current.Objects.FirstOrDefault(g => g.activeInHierarchy && (filter == null || filter(g)) && (byLabel
+                ? g.transform.Cast<Transform>().Any(c => c.gameObject.activeInHierarchy && c.GetComponent<TMP_Text>()?.text == name)
+                : g.name == name || Screen.PathOf(g) == name || Screen.PathOf(g).EndsWith("/" + name)));
 
         static void Unfocus()
         {

@@ -18,6 +18,9 @@ namespace Example
             }
         }
 
+        /// <summary>The gachaer in scene 1.</summary>
+        public static void Place() { }
+
         public static void Build(GameObject player, uiPlayer ui, gachaSystem gacha)
         {
             Btn(ui.gachaBoard.transform, "Close", ui, "CloseGachaBoard");

@@ -43,6 +43,7 @@ namespace Example
 
             Enemies.Place();
             Npcs.Place();
+            SkillUi.Place();
         }
     }
 }

@@ -41,7 +41,7 @@ namespace Example
             {
                 case "add":
                     Host.AddClient();
-                    Host.Step(1);
+                    Host.Wait(0.1);
                     return "client " + Host.Current.name + " added";
                 case "client":
                     var w = Host.Clients.FirstOrDefault(c => c.name.Equals(a1, StringComparison.OrdinalIgnoreCase));

@@ -23,7 +23,8 @@ namespace Example
                 if (g.GetComponent<Collider2D>() == null && g.GetComponent<SpriteRenderer>() == null) continue;
                 var pv = g.GetComponent<PhotonView>();
                 string owner = pv != null && pv.ViewID >= 1000 ? " of " + pv.Owner?.NickName : "";
-                sb.AppendLine($"{g.name}{owner} at {(Vector2)g.transform.position}");
+                var sprite = g.GetComponent<SpriteRenderer>()?.sprite;
+                sb.AppendLine($"{g.name}{owner} at {(Vector2)g.transform.position}" + (sprite != null ? " showing " + sprite.name : ""));
             }
             foreach (var g in w.Objects.Where(g => g.activeInHierarchy))
             {

@@ -57,9 +57,7 @@ public class roomManager : MonoBehaviourPunCallbacks
         enternamePanel.SetActive(true);
         connectingPanel.SetActive(false);
 
-        gameManagerServer._classId = _classId;
-
-        PhotonNetwork.LoadLevel(1);
+        StartCoroutine(waitForCheckName());
         
     }
 

@@ -10,6 +10,9 @@ public class InventoryTests
     {
         Play.Enter("Ann");
         var inv = Object.FindObjectOfType<inventory>();
+        // no self-healing tick lands between a use and its check
+        inv.GetComponent<playerStat>().healselfWait = 1000;
+        Play.Run("wait 1.1");
         foreach (var id in items) inv.putItemIntoInventory(id);
         return inv;
     }

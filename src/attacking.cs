@@ -112,6 +112,16 @@ public class attacking : MonoBehaviour
         cloneAttack.GetComponent<PhotonView>().RPC("setUser_n_Damage",RpcTarget.All,pv.ViewID,damage_use);
     }
 
+    [PunRPC]
+    private void changeItemIcon(int item_id) {
+        foreach (var item in FindObjectOfType<itemListMaster>().itemList)
+        {
+            if(item.item_id == item_id) {
+                GetComponent<playerSetup>().itemHolder.GetComponent<SpriteRenderer>().sprite = item.item_icon;
+            }
+        }
+    }
+
     private IEnumerator waitAfewForApplyStat() {
         yield return new WaitForSeconds(2f);
         changeBasicAttack(0);

@@ -109,7 +109,7 @@ public class playerSetup : MonoBehaviour
         GetComponent<classController>().setClassInfo(classid);
         pv = GetComponent<PhotonView>();
         if (!pv.IsMine) return;
-        pv.RPC("changePlayerStartAnimation",RpcTarget.MasterClient, classid);
+        pv.RPC("changePlayerStartAnimation",RpcTarget.AllBuffered, classid);
     }
     [PunRPC]private void changePlayerStartAnimation(int index)
     {

@@ -47,6 +47,11 @@ namespace Example
             var damagePos = Obj("damagePos", player.transform, 0, 1f);
             var attackingContent = Obj("AttackingContent", player.transform);
             var sounds = Obj("Sounds", player.transform);
+            // a skill to try without equipping it: testSkill puts it on key t
+            var testDash = Obj("TestSkill", attackingContent.transform);
+            testDash.Add<PhotonView>();
+            var dash = testDash.Add<DashSkill>(d => { d.skill_id = Data.SkillId("DashSkill"); d.cooldownTime = 3; d.mana_use = 10; d.speedMultiSet = 8; d.duration_of_dash = 1; });
+            testDash.Add<testSkill>(t => t.skill = dash);
 
             // scripts on the root, those playerSetup turns on for the owner left off
             var stat = player.Add<playerStat>(s =>

@@ -54,7 +54,7 @@ public class party_request_warn:MonoBehaviour
         canClick = false;
         if (pv.IsMine)
         {
-            pv.RPC("accept_RPC" , RpcTarget.MasterClient , team_id , player_view_id);
+            pv.RPC("accept_RPC" , RpcTarget.AllBuffered , team_id , player_view_id);
         }
     }
 
@@ -99,7 +99,7 @@ public class party_request_warn:MonoBehaviour
         canClick = false;
         if (pv.IsMine)
         {
-            pv.RPC("accept_invite_rpc" , RpcTarget.MasterClient , team_id , view_id);
+            pv.RPC("accept_invite_rpc" , RpcTarget.AllBuffered , team_id , view_id);
         } 
     }
 

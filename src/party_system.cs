@@ -81,6 +81,7 @@ public class party_system:MonoBehaviour
 
     private void getPartyPlayerList()
     {
+        pv = GetComponent<PhotonView>();
         var list = FindObjectsOfType<playerStat>();
         playerThatHasPartyList.Clear();
         foreach (var item in list)
@@ -123,10 +124,10 @@ public class party_system:MonoBehaviour
     public void createPartyFunction(string party_name)
     {
         var pMaster = FindObjectOfType<partyListMaster>();
-        pv.RPC("addingPartyInfoStructToServer",RpcTarget.MasterClient ,pMaster.current_party_id_index ,party_name ,pv.ViewID);
-        pv.RPC("adding_team_member" ,RpcTarget.MasterClient ,pMaster.current_party_id_index , pv.ViewID);
-        pv.RPC("change_player_team_id" , RpcTarget.MasterClient ,pMaster.current_party_id_index);
-        pv.RPC("updateCurrentParty_index" , RpcTarget.MasterClient ,1);
+        pv.RPC("addingPartyInfoStructToServer",RpcTarget.AllBuffered ,pMaster.current_party_id_index ,party_name ,pv.ViewID);
+        pv.RPC("adding_team_member" ,RpcTarget.AllBuffered ,pMaster.current_party_id_index , pv.ViewID);
+        pv.RPC("change_player_team_id" , RpcTarget.AllBuffered ,pMaster.current_party_id_index);
+        pv.RPC("updateCurrentParty_index" , RpcTarget.AllBuffered ,1);
         openCreate_or_join_menu(false);
     }
 
@@ -209,12 +210,12 @@ public class party_system:MonoBehaviour
     public void leave_button(int member , int team_id)
     {
         if (!pv.IsMine) return;
-        pv.RPC("leave_party_function" ,RpcTarget.MasterClient ,member , team_id );
+        pv.RPC("leave_party_function" ,RpcTarget.AllBuffered ,member , team_id );
     }
 
     public void delete_party_button_func(int team_id)
     {
-        pv.RPC("delete_party" , RpcTarget.MasterClient , team_id);
+        pv.RPC("delete_party" , RpcTarget.AllBuffered , team_id);
     }
 
 

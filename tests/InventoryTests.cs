@@ -10,9 +10,7 @@ public class InventoryTests
     {
         Play.Enter("Ann");
         var inv = Object.FindObjectOfType<inventory>();
-        // no self-healing tick lands between a use and its check
-        inv.GetComponent<playerStat>().healselfWait = 1000;
-        Play.Run("wait 1.1");
+        Play.NoHealing();
         foreach (var id in items) inv.putItemIntoInventory(id);
         return inv;
     }

@@ -26,8 +26,21 @@ static class Play
     {
         Host.Step(3);
         for (int i = 0; i < classSteps; i++) Run("click RightArrow");
-        Run("type NameField " + name, "click StartButton", "wait 4");
+        Run("type NameField " + name, "click StartButton", "wait 6");
         return w;
+    }
+
+    /// <summary>Stops each client's own self-healing ticks, once the pending ones are over, so hp and mana can be counted exactly.</summary>
+    public static void NoHealing()
+    {
+        var current = Host.Current;
+        foreach (var w in Host.Clients)
+        {
+            Host.Use(w);
+            foreach (var p in UnityEngine.Object.FindObjectsOfType<playerStat>()) if (p.pv.IsMine) p.healselfWait = 1000;
+        }
+        Host.Use(current);
+        Run("wait 1.1");
     }
 
     public static T Find<T>(string name) where T : UnityEngine.Component => Commands.Find(name, g => g.GetComponent<T>() != null)?.GetComponent<T>();

@@ -11,11 +11,12 @@ public class PlayerTests
     static playerStat Player(string name) => Object.FindObjectsOfType<playerStat>().First(p => p.pv.Owner.NickName == name);
 
     /// <summary>Alice (Warrior) on client A and Bob (Mage) on client B, both at the spawn point; A is current.</summary>
-    static void AliceAndBob()
+    static void AliceAndBob(bool healing = false)
     {
         Play.Enter("Alice");
         Play.Join("Bob", classSteps: 1);
         Play.Run("client A");
+        if (!healing) Play.NoHealing();
     }
 
     static void Punches(int n) { for (int i = 0; i < n; i++) Play.Run("click", "wait 0.45"); }
@@ -82,6 +83,7 @@ public class PlayerTests
     public void J10_the_fall_zone_kills_and_revive_brings_back_half_hp_at_the_spawn()
     {
         Play.Enter("Alice");
+        Play.NoHealing();
         var me = Player("Alice");
         Play.Run("hold s 4");
         Assert.True(me.isDead);
@@ -157,7 +159,7 @@ public class PlayerTests
     [Fact]
     public void Hp_heals_only_once_the_battle_is_over()
     {
-        AliceAndBob();
+        AliceAndBob(healing: true);
         Play.Run("hold d 0.5", "wait 0.1", "mouse 0 0", "click", "client B", "wait 1.1");
         var bob = Player("Bob");
         float hit = bob.currenthp;

@@ -110,6 +110,6 @@ public class SkillTests
         Play.Run("click EquipX");
         Assert.False(Ui.skillset_button_list[0].image.enabled);
         Assert.Equal("DashSkillIcon", Ui.skillset_button_list[1].image.sprite.name);
-        Assert.Equal("x", Children<skillSet>(content).Single().keycode);
+        Assert.Equal("x", content.Find("DashSkill(Clone)").GetComponent<skillSet>().keycode);
     }
 }

@@ -19,7 +19,7 @@ public class forceDamageEveryone : MonoBehaviour
             }
         }
 
-        if (col.tag == "Player")
+        if (col.tag == "Player" && col.GetComponent<PhotonView>().IsMine)
         {
             col.GetComponent<PhotonView>().RPC("takeDamage", RpcTarget.All, damage);
         }

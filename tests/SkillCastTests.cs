@@ -45,7 +45,6 @@ public class SkillCastTests
     [InlineData("Splash Strike", "press z;wait 1", true, false)]
     [InlineData("Reflex Sprite", "press z;wait 0.5", true, false)]
     [InlineData("Void Sniper", "press z;wait 1.5", true, false)]
-    [InlineData("Terror Meteoroid", "press z;wait 2", true, false)]
     [InlineData("Devil Globe", "press z;wait 0.5;press z;wait 0.2", true, false)]
     [InlineData("Hell Lock", "press z;wait 1.5", true, false)]
     [InlineData("Devil Lock", "press z;wait 0.3", false, true)]
@@ -84,6 +83,17 @@ public class SkillCastTests
         Cast(cast + ";wait 0.1");
         Assert.Equal(ax, Player(a, b).transform.position.x, 1);
         Assert.Equal(bx, Player(b, b).transform.position.x, 1);
+    }
+
+    [Fact]
+    public void J23_the_meteor_falls_at_the_mouse_and_hurts_each_player_there_once()
+    {
+        Duel("Terror Meteoroid");
+        Cast("press z;wait 1.4");
+        Assert.Equal(200, Player(b).currenthp);
+        Cast("wait 0.2");
+        Assert.Equal(200 - 32, Player(b).currenthp);
+        Assert.Equal(200, Player(a).currenthp);
     }
 
     [Fact]

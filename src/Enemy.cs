@@ -59,7 +59,7 @@ public class Enemy : MonoBehaviour, Enemy_base
 
     void Start()
     {
-        applyinfoEnemy(enemy_id, 0);
+        applyinfoEnemy(enemy_id, point_id);
         speed_temp = speed;
         pv = GetComponent<PhotonView>(); // for master : find this object pv to using RPC
     }

@@ -1,5 +1,6 @@
 // The Player's inventory board (bag, equipment slots, item detail) and shop board.
 using UnityEngine;
+using UnityEngine.UI;
 using static Example.Editor;
 
 namespace Example
@@ -13,6 +14,14 @@ namespace Example
             shop.inventory_button = Btn(board, "InventoryTab", shop, "applyInventoryBoard_Shopping");
             shop.detailBoard = Ui("DetailBoard", board, false);
             Btn(board, "Close", shop, "CloseShoppingBoard");
+
+            // issue 5: one bag slot for the loot pickup, until issue 6 builds the bag
+            var slot = Ui("Slot0", Ui("Bag", ui.inventoryBoard.transform).transform).Add<slotInventory>();
+            slot.gameObject.Add<Button>();
+            slot.icon = slot.gameObject.Add<Image>();
+            slot.item_name = Label(slot.transform, "Name");
+            slot.amount_text = Label(slot.transform, "Amount");
+            inv.slots = new[] { slot };
         }
     }
 }

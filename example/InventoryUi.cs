@@ -42,14 +42,6 @@ namespace Example
             shop.detail_price = Label(shopDetail, "Price");
             shop.detail_button = Btn(shopDetail, "DetailButton", null, null);
             Btn(board, "Close", shop, "CloseShoppingBoard");
-
-            // issue 5: one bag slot for the loot pickup, until issue 6 builds the bag
-            var slot = Ui("Slot0", Ui("Bag", ui.inventoryBoard.transform).transform).Add<slotInventory>();
-            slot.gameObject.Add<Button>();
-            slot.icon = slot.gameObject.Add<Image>();
-            slot.item_name = Label(slot.transform, "Name");
-            slot.amount_text = Label(slot.transform, "Amount");
-            inv.slots = new[] { slot };
         }
 
         /// <summary>An empty slot, as slotInventory.clearSlot leaves it; `require` is drag_n_drop.requireItem (null: not draggable).</summary>

@@ -33,14 +33,17 @@ public class EnemyTests
         Assert.Equal(9, Bag.item_id);
     }
 
-    /// <summary>Alice, one of that item in her bag, kills the Slime while Bob stays at the spawn point.</summary>
-    static (World, World) AliceKillsTheSlime(int itemInBag)
+    /// <summary>Alice, one of that item in her bag's first slot (or in every slot), kills the Slime while Bob stays at the spawn point.</summary>
+    static (World, World) AliceKillsTheSlime(int itemInBag, bool fillTheBag = false)
     {
         var a = Play.Enter("Alice");
         var b = Play.Join("Bob");
         Host.Use(a);
-        Bag.applyInfo(itemInBag);
-        Bag.changeAmountOfItem(1);
+        foreach (var slot in Me.GetComponent<inventory>().slots.Take(fillTheBag ? 99 : 1))
+        {
+            slot.applyInfo(itemInBag);
+            slot.changeAmountOfItem(1);
+        }
         WalkToSlime();
         KillSlime();
         Play.Run("wait 0.5");
@@ -59,7 +62,7 @@ public class EnemyTests
     [Fact]
     public void A_full_bag_leaves_the_drop_for_a_player_with_room()
     {
-        var (a, b) = AliceKillsTheSlime(10);
+        var (a, b) = AliceKillsTheSlime(10, fillTheBag: true);
         Assert.Equal(10, Bag.item_id);
         Assert.Equal("SlimeJelly", Play.Find<itemDrop>("item(Clone)").sr.sprite.name);
         Host.Use(b);

@@ -14,6 +14,8 @@ namespace Example
     {
         public static string PathOf(GameObject g) => g.transform.parent == null ? g.name : PathOf(g.transform.parent.gameObject) + "/" + g.name;
 
+        static string Tint(Color c) => c == Color.white ? "" : $" (colour {c.r:0.00} {c.g:0.00} {c.b:0.00})";
+
         public static string Show(World w)
         {
             var sb = new StringBuilder();
@@ -33,11 +35,11 @@ namespace Example
                 {
                     string line = c switch
                     {
-                        TMP_Text t when t.enabled && t.text != "" => t.text,
+                        TMP_Text t when t.enabled && t.text != "" => t.text + Tint(t.color),
                         TMP_InputField f => "[" + f.text + "]" + (f.isFocused ? " (typing)" : ""),
                         Slider s => "bar " + s.value.ToString("0.00"),
-                        Image i when i.enabled && i.fillAmount < 1 => "fill " + i.fillAmount.ToString("0.00"),
-                        Image i when i.enabled && i.sprite != null => "picture " + i.sprite.name,
+                        Image i when i.enabled && i.fillAmount < 1 => "fill " + i.fillAmount.ToString("0.00") + Tint(i.color),
+                        Image i when i.enabled && (i.sprite != null || i.color != Color.white) => "picture " + i.sprite?.name + Tint(i.color),
                         Animation a when a.playing != "" => "playing " + a.playing,
                         _ => null,
                     };

@@ -9,10 +9,9 @@ public class spawningPlayer : MonoBehaviour
     public void gameOverFly()
     {
         playerStat player = GetComponent<playerStat>();
-        if (!player.pv.IsMine || player.isDead) return;
+        if (!player.pv.IsMine) return;
 
-        player.setCurrentHp(0);
-        player.pv.RPC("updateHpText", RpcTarget.All, player.currenthp, player.apply_maxhp);
-        player.take_dead();
+        // all the hp that is left
+        player.pv.RPC("takeDamage", RpcTarget.All, player.currenthp);
     }
 }

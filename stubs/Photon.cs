@@ -101,20 +101,21 @@ namespace Photon.Pun
         }
     }
 
-    /// <summary>Keeps the other clients' copies where the owner's is, as Photon's transform sync does.</summary>
+    /// <summary>Keeps each other client's copy where the owner's is, as Photon's transform sync does.</summary>
     public class PhotonTransformView : MonoBehaviour
     {
         void Update()
         {
             var pv = GetComponent<PhotonView>();
-            var room = World.current.room;
-            if (pv == null || room == null || !pv.IsMine) return;
-            foreach (var other in room.players)
-                if (other != World.current && other.views.TryGetValue(pv.ViewID, out var copy) && copy)
-                {
-                    copy.transform.position = transform.position;
-                    copy.transform.rotation = transform.rotation;
-                }
+            if (pv == null || pv.IsMine || pv.ownerWorld == null) return;
+            if (pv.ownerWorld.views.TryGetValue(pv.ViewID, out var original) && original)
+            {
+                transform.position = original.transform.position;
+                transform.rotation = original.transform.rotation;
+                // moving on as the owner's does, the copy's own forces do not carry it away
+                var body = GetComponent<Rigidbody2D>();
+                if (body != null && original.GetComponent<Rigidbody2D>() != null) body.velocity = original.GetComponent<Rigidbody2D>().velocity;
+            }
         }
     }
 
@@ -238,7 +239,7 @@ namespace Photon.Pun
             if (!targetView) return;
             var room = Me.room;
             if (room == null) { Object.Destroy(targetView.gameObject); return; }
-            if (!targetView.IsMine) { Debug.LogError("Failed to 'network-remove' GameObject. Client is neither owner nor MasterClient: View " + targetView.ViewID); return; }
+            if (!targetView.IsMine && !IsMasterClient) { Debug.LogError("Failed to 'network-remove' GameObject. Client is neither owner nor MasterClient: View " + targetView.ViewID); return; }
             Remove(room, targetView.ViewID, null);
         }
 

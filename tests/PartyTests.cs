@@ -55,7 +55,7 @@ public class PartyTests
         Play.Join("Carol");
         Play.Run("hold d 0.2", "click OpenParty");
         Assert.Equal("2", Text("PartyListContent(Clone)/TeamCount"));
-        Play.Run("client A", "mouse 1 0", "click");
+        Play.Run("client A", "mouse 1 0", "click", "wait 0.1");
         Assert.Equal(Of<playerStat>("B", "Bob").apply_maxhp, Of<playerStat>("B", "Bob").currenthp);
         Assert.True(Of<playerStat>("C", "Carol").currenthp < Of<playerStat>("C", "Carol").apply_maxhp);
 

@@ -60,9 +60,9 @@ public class PlayerTests
     public void J8_a_click_hits_the_other_player_and_the_dummy()
     {
         AliceAndBob();
-        Play.Run("hold d 0.5", "wait 0.1", "mouse 0 0", "click", "client B");
+        Play.Run("hold d 0.5", "wait 0.1", "mouse 0 0", "click", "wait 0.1", "client B");
         Assert.Equal(83.5f, Player("Bob").currenthp);
-        Play.Run("client A", "wait 0.5", "hold d 0.75", "wait 0.1", "mouse 4 0", "click");
+        Play.Run("client A", "wait 0.5", "hold d 0.75", "wait 0.1", "mouse 4 0", "click", "wait 0.1");
         Assert.Equal(993.5f, Object.FindObjectOfType<Dummy>().currentHp);
     }
 
@@ -87,6 +87,7 @@ public class PlayerTests
         var me = Player("Alice");
         Play.Run("hold s 4");
         Assert.True(me.isDead);
+        Assert.Equal("0.0/120.0", Play.Find<TextMeshProUGUI>("HUD/HealthText").text);
         Assert.Equal("dead", Play.Find<Animation>("DeadScene/Panel").playing);
         var fallen = me.transform.position;
         Play.Run("hold a 0.5");
@@ -208,7 +209,7 @@ public class PlayerTests
         var bob = Player("Bob");
         Assert.Equal(90f, bob.currenthp);
         bob.pv.RPC("change_player_team_id", RpcTarget.AllBuffered, 2);
-        Play.Run("client A", "click");
+        Play.Run("client A", "click", "wait 0.1");
         Assert.Equal(83.5f, bob.currenthp);
     }
 

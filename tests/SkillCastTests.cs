@@ -40,7 +40,7 @@ public class SkillCastTests
     static int Count(string name) => Host.Current.Objects.Count(g => g.name == name);
 
     [Theory]
-    [InlineData("Slash", "press z", true, false)]
+    [InlineData("Slash", "press z;wait 0.1", true, false)]
     [InlineData("Bomb", "press z;wait 6", true, false)]
     [InlineData("Splash Strike", "press z;wait 1", true, false)]
     [InlineData("Reflex Sprite", "press z;wait 0.5", true, false)]
@@ -58,7 +58,7 @@ public class SkillCastTests
     [InlineData("Kunai", "press z;wait 0.2", true, true)]
     [InlineData("Shuriken", "press z;wait 1", true, false)]
     [InlineData("Slime Eat", "press z;wait 3.5", true, true)]
-    [InlineData("Slime Slash", "press z", true, false)]
+    [InlineData("Slime Slash", "press z;wait 0.1", true, false)]
     [InlineData("Slime Split", "press z;wait 1", true, false)]
     [InlineData("Liquid Slime", "press z;hold d 0.4", true, false)]
     [InlineData("Slime Spin", "press z;wait 0.2", false, true)]

@@ -75,6 +75,7 @@ namespace Example
                 case "type":
                     var field = Find(a1, g => g.GetComponent<TMP_InputField>() != null)?.GetComponent<TMP_InputField>();
                     if (field == null) return "no input field " + a1;
+                    Host.Step(1); // the click into the field
                     field.ActivateInputField();
                     field.text = words.Length > 2 ? words[2] : "";
                     return "";

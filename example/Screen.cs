@@ -41,6 +41,7 @@ namespace Example
                         Image i when i.enabled && i.fillAmount < 1 => "fill " + i.fillAmount.ToString("0.00") + Tint(i.color),
                         Image i when i.enabled && (i.sprite != null || i.color != Color.white) => "picture " + i.sprite?.name + Tint(i.color),
                         Animation a when a.playing != "" => "playing " + a.playing,
+                        SpriteRenderer r when r.enabled && r.sprite != null && g.transform.parent != null => "sprite " + r.sprite.name + Tint(r.color),
                         _ => null,
                     };
                     if (line != null) sb.AppendLine(path + ": " + line);

@@ -72,6 +72,7 @@ namespace Example
                     var button = Btn(tree.transform, n.name, null, null);
                     button.transform.localPosition = new Vector3(150 * i, 0);
                     button.GetComponent<Image>().color = new Color(0.4f, 0.4f, 0.4f);
+                    button.GetComponent<Image>().sprite = Art("TreeNode");
                     button.gameObject.Add<EventTrigger>();
                     Label(button.transform, "hintKey");
                     int id = n.skill == null ? 0 : Data.SkillId(n.skill);
@@ -93,7 +94,7 @@ namespace Example
                     foreach (int j in nodes[i].needs)
                     {
                         var line = Ui("Line " + nodes[j].name + " - " + nodes[i].name, tree.transform).Add<skillTreeLine>();
-                        line.gameObject.Add<Image>(img => img.color = new Color(0.4f, 0.4f, 0.4f));
+                        line.gameObject.Add<Image>(img => { img.color = new Color(0.4f, 0.4f, 0.4f); img.sprite = Art("TreeLine"); });
                         (line.skill_relation_1, line.skill_relation_2) = (built[j], built[i]);
                     }
                 }

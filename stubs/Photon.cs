@@ -26,7 +26,7 @@ namespace Photon.Pun
 {
     using Photon.Realtime;
 
-    public enum RpcTarget { All, Others, MasterClient, AllBuffered, OthersBuffered }
+    public enum RpcTarget { All, MasterClient, AllBuffered }
 
     [AttributeUsage(AttributeTargets.Method)]
     public class PunRPC : Attribute { }
@@ -36,7 +36,6 @@ namespace Photon.Pun
         public virtual void OnConnectedToMaster() { }
         public virtual void OnJoinedLobby() { }
         public virtual void OnJoinedRoom() { }
-        public virtual void OnLeftRoom() { }
     }
 
     internal class NetObject
@@ -172,7 +171,6 @@ namespace Photon.Pun
             w.callbacks.Add(() =>
             {
                 Leave(w);
-                Callback(w, c => c.OnLeftRoom());
                 Callback(w, c => c.OnConnectedToMaster());
             });
             return true;
@@ -263,15 +261,9 @@ namespace Photon.Pun
             var room = w.room;
             if (room == null) { Debug.LogError("RPC method '" + method + "' not sent: the client is not in a room"); return; }
             int id = view.ViewID;
-            if (target == RpcTarget.AllBuffered || target == RpcTarget.OthersBuffered)
+            if (target == RpcTarget.AllBuffered)
                 room.buffer.Add(new BufferedRpc { viewId = id, method = method, args = args, sender = w });
-            IEnumerable<World> to = target switch
-            {
-                RpcTarget.MasterClient => new[] { room.master },
-                RpcTarget.Others or RpcTarget.OthersBuffered => room.players.Where(p => p != w).ToList(),
-                _ => Everyone(w, room),
-            };
-            foreach (var c in to) Deliver(c, id, method, args);
+            foreach (var c in target == RpcTarget.MasterClient ? new[] { room.master } : Everyone(w, room)) Deliver(c, id, method, args);
         }
 
         /// <summary>Runs every [PunRPC] method of that name and parameter count on the view's object, in that client's world.</summary>

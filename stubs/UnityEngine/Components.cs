@@ -141,7 +141,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
 
         /// <summary>The axis-aligned box around the turned and scaled box.</summary>
         internal override (Vector2 min, Vector2 max) Bounds()
@@ -168,7 +168,6 @@ namespace UnityEngine
     {
         public Collider2D collider;
         public Transform transform => collider == null ? null : collider.transform;
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     public static class Physics2D
@@ -211,7 +210,6 @@ namespace UnityEngine
         public static bool GetKeyDown(string name) => State.down.Contains(name.ToLowerInvariant());
         public static bool GetKeyDown(KeyCode key) => GetKeyDown(Name(key));
         public static bool GetKey(string name) => State.held.Contains(name.ToLowerInvariant());
-        public static bool GetKey(KeyCode key) => GetKey(Name(key));
         public static bool GetMouseButtonDown(int button) => State.down.Contains("mouse" + button);
         public static bool GetMouseButton(int button) => State.held.Contains("mouse" + button);
 

@@ -88,17 +88,6 @@ namespace UnityEngine
             return default;
         }
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-        public T GetComponentInChildren<T>()
-        {
-            T own = GetComponent<T>();
-            if (own != null) return own;
-            foreach (Transform child in transform)
-            {
-                T found = child.gameObject.GetComponentInChildren<T>();
-                if (found != null) return found;
-            }
-            return default;
-        }
 
         internal List<T> AllInChildren<T>()
         {
@@ -129,7 +118,6 @@ namespace UnityEngine
         public bool CompareTag(string t) => owner.tag == t;
         public T GetComponent<T>() => owner.GetComponent<T>();
         public T[] GetComponents<T>() => owner.GetComponents<T>();
-        public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
 
         /// <summary>Runs when the component first wakes in a live world (stand-in bookkeeping).</summary>
         internal virtual void Attached() { }
@@ -140,7 +128,6 @@ namespace UnityEngine
     {
         bool enabledValue = true;
         public bool enabled { get => enabledValue; set => enabledValue = value; }
-        public bool isActiveAndEnabled => enabledValue && owner.activeInHierarchy;
     }
 
     public class Coroutine

@@ -187,7 +187,7 @@ namespace Stubs
             r.stack.Push(body);
             routines.Add(r);
             Step(r);
-            return new Coroutine { routine = r };
+            return new Coroutine();
         }
 
         void Step(Routine r)

@@ -130,10 +130,7 @@ namespace UnityEngine
         public bool enabled { get => enabledValue; set => enabledValue = value; }
     }
 
-    public class Coroutine
-    {
-        internal Routine routine;
-    }
+    public class Coroutine { }
 
     public class WaitForSeconds
     {

@@ -136,7 +136,7 @@ namespace Photon.Pun
         public static bool ConnectUsingSettings()
         {
             var w = Me;
-            w.callbacks.Add(() => { w.connected = true; Callback(w, c => c.OnConnectedToMaster()); });
+            w.callbacks.Add(() => Callback(w, c => c.OnConnectedToMaster()));
             return true;
         }
 

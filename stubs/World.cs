@@ -43,7 +43,7 @@ namespace Stubs
     {
         internal MonoBehaviour owner;
         internal string name;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator body;
         internal bool alive = true;
         internal double resumeAt;
         internal long resumeFrame;
@@ -85,7 +85,6 @@ namespace Stubs
         // this client's side of the Photon stand-in
         public readonly Player player = new Player();
         internal Room room;
-        internal bool connected;
         internal readonly List<Action> callbacks = new List<Action>();
 
         public World(string name) { this.name = name; }
@@ -183,8 +182,7 @@ namespace Stubs
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var r = new Routine { owner = owner, name = name };
-            r.stack.Push(body);
+            var r = new Routine { owner = owner, name = name, body = body };
             routines.Add(r);
             Step(r);
             return new Coroutine();
@@ -192,21 +190,12 @@ namespace Stubs
 
         void Step(Routine r)
         {
-            while (r.alive && r.stack.Count > 0)
-            {
-                var top = r.stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { LogException(e); r.alive = false; return; }
-                if (!more) { r.stack.Pop(); continue; }
-                switch (top.Current)
-                {
-                    case WaitForSeconds w: r.resumeAt = time + w.seconds; r.resumeFrame = frame + 1; return;
-                    case IEnumerator nested: r.stack.Push(nested); continue;
-                    default: r.resumeAt = time; r.resumeFrame = frame + 1; return;
-                }
-            }
-            r.alive = false;
+            bool more;
+            try { more = r.body.MoveNext(); }
+            catch (Exception e) { LogException(e); more = false; }
+            if (!more) { r.alive = false; return; }
+            r.resumeAt = r.body.Current is WaitForSeconds w ? time + w.seconds : time;
+            r.resumeFrame = frame + 1;
         }
 
         internal void Schedule(float delay, GameObject target, string method, float loop, MonoBehaviour only = null) =>

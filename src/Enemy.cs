@@ -242,7 +242,7 @@ public class Enemy : MonoBehaviour, Enemy_base
         if (!_player.IsMine) return;
         float rdm = Random.Range(-180.0f, 180.0f);
         GameObject go = PhotonNetwork.Instantiate("item", transform.position, Quaternion.AngleAxis(rdm, Vector3.forward), 0);
-        go.GetComponent<PhotonView>().RPC("apply_item_id", RpcTarget.All, item_index);
+        go.GetComponent<PhotonView>().RPC("apply_item_id", RpcTarget.AllBuffered, item_index);
     }
 
     private bool checkDupPlayerHit(int view_id)

@@ -33,11 +33,11 @@ public class EnemyTests
         Assert.Equal(9, Bag.item_id);
     }
 
-    /// <summary>Alice, one of that item in her bag's first slot (or in every slot), kills the Slime while Bob stays at the spawn point.</summary>
-    static (World, World) AliceKillsTheSlime(int itemInBag, bool fillTheBag = false)
+    /// <summary>Alice, one of that item in her bag's first slot (or in every slot), kills the Slime while Bob stays at the spawn point (or enters after it).</summary>
+    static (World, World) AliceKillsTheSlime(int itemInBag, bool fillTheBag = false, bool bobEntersAfter = false)
     {
         var a = Play.Enter("Alice");
-        var b = Play.Join("Bob");
+        var b = bobEntersAfter ? null : Play.Join("Bob");
         Host.Use(a);
         foreach (var slot in Me.GetComponent<inventory>().slots.Take(fillTheBag ? 99 : 1))
         {
@@ -47,7 +47,7 @@ public class EnemyTests
         WalkToSlime();
         KillSlime();
         Play.Run("wait 0.5");
-        return (a, b);
+        return (a, b ?? Play.Join("Bob"));
     }
 
     [Fact]
@@ -70,6 +70,17 @@ public class EnemyTests
         WalkToSlime();
         Assert.Equal(9, Bag.item_id);
         Assert.Null(Play.Find<itemDrop>("item(Clone)"));
+        Host.Use(a);
+        Assert.Null(Play.Find<itemDrop>("item(Clone)"));
+    }
+
+    [Fact]
+    public void A_client_who_enters_after_the_kill_sees_the_drop_and_takes_it()
+    {
+        var (a, _) = AliceKillsTheSlime(10, fillTheBag: true, bobEntersAfter: true);
+        Assert.Equal("SlimeJelly", Play.Find<itemDrop>("item(Clone)").sr.sprite.name);
+        WalkToSlime();
+        Assert.Equal(9, Bag.item_id);
         Host.Use(a);
         Assert.Null(Play.Find<itemDrop>("item(Clone)"));
     }

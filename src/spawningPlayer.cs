@@ -11,7 +11,8 @@ public class spawningPlayer : MonoBehaviour
         playerStat player = GetComponent<playerStat>();
         if (!player.pv.IsMine) return;
 
-        // all the hp that is left
-        player.pv.RPC("takeDamage", RpcTarget.All, player.currenthp);
+        // no hp left, whatever damageIncomingChange is; takeDamage then brings the death and the hp texts
+        player.setCurrentHp(0);
+        player.pv.RPC("takeDamage", RpcTarget.All, 0f);
     }
 }

@@ -100,6 +100,15 @@ public class PlayerTests
     }
 
     [Fact]
+    public void A_fall_kills_even_while_devour_turns_hits_into_healing()
+    {
+        Play.Enter("Zeus", classSteps: 4);
+        Play.Run("click OpenSkillList", "click Devour", "click EquipZ", "click SkillListBoard/Close", "press z", "hold s 2.5");
+        Assert.True(Player("Zeus").isDead);
+        Assert.Equal("0.0/200.0", Play.Find<TextMeshProUGUI>("HUD/HealthText").text);
+    }
+
+    [Fact]
     public void J11_the_door_moves_a_player_who_walks_in_to_its_place()
     {
         Play.Enter("Alice");

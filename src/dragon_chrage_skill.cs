@@ -14,7 +14,7 @@ public class dragon_chrage_skill : skillSet
    bool canScale = true;
    bool charging = false;
 
-   bool canHold = true;
+   bool canHold = false;
    public float damage_use = 1;
 
    void Start()

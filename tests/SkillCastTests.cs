@@ -153,6 +153,18 @@ public class SkillCastTests
         Assert.Equal(1, Count("sword_slash(Clone)"));
     }
 
+    [Fact]
+    public void J23_dragon_charge_held_while_stunned_neither_charges_nor_cools_down()
+    {
+        Duel("Dragon Charge");
+        Host.Use(b);
+        Equip("Devil Lock", 0);
+        Play.Run("press z", "wait 0.3");
+        Cast("hold z 1;wait 0.3");
+        Assert.False(Object.FindObjectOfType<dragon_chrage_skill>().isCooldown);
+        Assert.False(Play.Logged("NullReferenceException"));
+    }
+
     [Theory]
     [InlineData("Slash")]
     [InlineData("Devil Lock")]

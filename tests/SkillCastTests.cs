@@ -37,6 +37,14 @@ public class SkillCastTests
 
     static bool Stunned(World w, World on) => Player(w, on).transform.Find("stun_effect(Clone)") != null && !Player(w, on).GetComponent<attacking>().enabled;
 
+    /// <summary>B puts Devil Lock on z and casts it at A.</summary>
+    static void StunTheCaster()
+    {
+        Host.Use(b);
+        Equip("Devil Lock", 0);
+        Play.Run("press z", "wait 0.3");
+    }
+
     static int Count(string name) => Host.Current.Objects.Count(g => g.name == name);
 
     [Theory]
@@ -143,9 +151,7 @@ public class SkillCastTests
     public void J23_a_stunned_player_cannot_cast()
     {
         Duel("Slash");
-        Host.Use(b);
-        Equip("Devil Lock", 0);
-        Play.Run("press z", "wait 0.3");
+        StunTheCaster();
         Cast("press z");
         Assert.False(Object.FindObjectOfType<slahSkill>().canCast);
         Assert.Equal(0, Count("sword_slash(Clone)"));
@@ -157,9 +163,7 @@ public class SkillCastTests
     public void J23_dragon_charge_held_while_stunned_neither_charges_nor_cools_down()
     {
         Duel("Dragon Charge");
-        Host.Use(b);
-        Equip("Devil Lock", 0);
-        Play.Run("press z", "wait 0.3");
+        StunTheCaster();
         Cast("hold z 1;wait 0.3");
         Assert.False(Object.FindObjectOfType<dragon_chrage_skill>().isCooldown);
         Assert.False(Play.Logged("NullReferenceException"));

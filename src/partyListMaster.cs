@@ -107,7 +107,6 @@ public class partyListMaster : MonoBehaviour
 
                         //TEAMING
                         PhotonNetwork.GetPhotonView(member).GetComponent<PhotonView>().RPC("change_player_team_id", RpcTarget.AllBuffered, 0);
-                        PhotonNetwork.GetPhotonView(member).GetComponent<party_system>().openCreate_or_join_menu(true);
 
                         //Check if leader is he, transfer leader
                         int temp = getTeamLeader(team_id);
@@ -120,6 +119,7 @@ public class partyListMaster : MonoBehaviour
                             delete_party(team_id);
                         }
 
+                        PhotonNetwork.GetPhotonView(member).GetComponent<party_system>().openCreate_or_join_menu(true);
 
                         //resetMemberInfo in this team
                         reloadPartyMemberAll(team_id);

@@ -98,6 +98,8 @@ public class PartyTests
         Assert.NotNull(Commands.Find("Members/MemberContent(Clone)/Crown"));
         Play.Run("click Leave");
         Assert.Equal(" next 2 teams 0 0 0", State());
+        Assert.NotNull(Commands.Find("CreateOrJoinMenu"));
+        Assert.Null(Commands.Find("PartyListContent(Clone)"));
     }
 
     [Fact]

@@ -105,8 +105,8 @@ namespace Example
             Set<slimeEatSkill>(s =>
             {
                 s.slime_eat_prefab = Obj("slime_eat");
-                var mouth = Obj("mouth", s.slime_eat_prefab.transform);
-                Box(mouth, 2, 1, true, 1).enabled = false;
+                var mouth = Obj("mouth", s.slime_eat_prefab.transform, 1);
+                Box(mouth, 2, 1, true).enabled = false;
                 mouth.Add<slime_eat_script>(e => e.blast_slime_prefab = slimeBlast);
                 AnimEvent(mouth.Add<Animator>(), "", 0.3f, "activate_box_collider");
             });

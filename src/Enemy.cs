@@ -70,7 +70,7 @@ public class Enemy : MonoBehaviour, Enemy_base
         update_hp_ui();
         dotDamage();
 
-        if (canRandomMove && player_target == 0)
+        if (canRandomMove && player_target == 0 && pv.IsMine)
         {
             randomMove();
         }

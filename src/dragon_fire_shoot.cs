@@ -9,20 +9,20 @@ public class dragon_fire_shoot : MonoBehaviour
 
    private void OnTriggerEnter2D(Collider2D col)
    {
-      if (col.tag == "enemy") destroy_it();
+      if (col.tag == "enemy" && !PhotonNetwork.GetPhotonView(view_id_caster).IsMine) destroy_it();
 
       if (col.GetComponent<playerStat>() && col.GetComponent<PhotonView>().ViewID != view_id_caster)
       {
          if (PhotonNetwork.GetPhotonView(view_id_caster).tag == "enemy")
          {
-            col.GetComponent<PhotonView>().RPC("takeDamage", RpcTarget.All, damage);
+            if (PhotonNetwork.GetPhotonView(view_id_caster).IsMine) col.GetComponent<PhotonView>().RPC("takeDamage", RpcTarget.All, damage);
             destroy_it();
             return;
          }
          else
          {
             if (col.GetComponent<playerStat>().team_id == PhotonNetwork.GetPhotonView(view_id_caster).GetComponent<playerStat>().team_id && col.GetComponent<playerStat>().team_id != 0) return;
-            destroy_it();
+            if (!PhotonNetwork.GetPhotonView(view_id_caster).IsMine) destroy_it();
          }
 
       }

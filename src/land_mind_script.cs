@@ -9,7 +9,7 @@ public class land_mind_script : MonoBehaviour
     public GameObject boom_effect;
 
     private void OnTriggerEnter2D(Collider2D col) {
-        if (col.tag == "enemy") {
+        if (col.tag == "enemy" && !PhotonNetwork.GetPhotonView(view_id_caster).IsMine) {
             destroy_it();
         }
 
@@ -17,14 +17,14 @@ public class land_mind_script : MonoBehaviour
             //playe to play mode
             if (PhotonNetwork.GetPhotonView(view_id_caster).tag == "enemy") {
                 //attack player
-                col.GetComponent<PhotonView>().RPC("takeDamage", RpcTarget.All, damage);
+                if (PhotonNetwork.GetPhotonView(view_id_caster).IsMine) col.GetComponent<PhotonView>().RPC("takeDamage", RpcTarget.All, damage);
                 destroy_it();
                 return;
             }
 
             if (col.GetComponent<playerStat>().team_id == PhotonNetwork.GetPhotonView(view_id_caster).GetComponent<playerStat>().team_id && col.GetComponent<playerStat>().team_id != 0) return;
 
-            destroy_it();
+            if (!PhotonNetwork.GetPhotonView(view_id_caster).IsMine) destroy_it();
         }
 
         // Only the caster's client applies the damage

@@ -84,7 +84,7 @@ public class slime_eat_script : MonoBehaviour
     public void make_target_move(int view_id)
     {
         PhotonView thePlayer_pv = PhotonNetwork.GetPhotonView(view_id).GetComponent<PhotonView>();
-        if(thePlayer_pv.GetComponent<playerStat>().currenthp <= 0) return;
+        if(!thePlayer_pv.IsMine || thePlayer_pv.GetComponent<playerStat>().currenthp <= 0) return;
         Vector2 knockBack_dir = (transform.position - thePlayer_pv.transform.position).normalized * 100f;
         thePlayer_pv.RPC("make_can_move", RpcTarget.All, true);
         thePlayer_pv.RPC("set_target_position_set", RpcTarget.All, 0);

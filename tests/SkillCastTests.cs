@@ -85,7 +85,7 @@ public class SkillCastTests
     [InlineData("Dash", "press z;hold d 0.5", 3, 2.05)]
     [InlineData("Teleport", "press z", 2, 2.05)]
     [InlineData("Swap", "press z", 2.05, 0)]
-    [InlineData("Slime Eat", "press z;wait 3.5", 0, 1.67)]
+    [InlineData("Slime Eat", "press z;wait 3.5", 0, 0.83)]
     public void J23_a_movement_skill_moves_the_players_on_every_client(string skill, string cast, float ax, float bx)
     {
         Duel(skill);

@@ -98,7 +98,7 @@ public class dragon_chrage_skill : skillSet
       }
 
       //mana drain at scaling
-      if (player.GetComponent<playerStat>().currentMana <= 0)
+      if (player.GetComponent<playerStat>().currentMana <= 0 && pvSelf.IsMine)
       {
          pvSelf.RPC("release_charge", RpcTarget.All, pv.ViewID, damage_use);
          charging = false;

@@ -170,6 +170,14 @@ public class SkillCastTests
         Assert.False(Play.Logged("NullReferenceException"));
     }
 
+    [Fact]
+    public void J23_only_the_caster_releases_a_held_dragon_charge_not_the_mana_another_client_counts()
+    {
+        Duel("Dragon Charge");
+        Cast("hold z 12;wait 0.1");
+        Assert.True(Object.FindObjectOfType<dragon_chrage_skill>().isCooldown);
+    }
+
     [Theory]
     [InlineData("Slash")]
     [InlineData("Devil Lock")]

@@ -261,7 +261,7 @@ public class Enemy : MonoBehaviour, Enemy_base
     { // master order to send player exp & money
         foreach (int id in player_hit_id)
         {
-            if (!PhotonNetwork.GetPhotonView(id).GetComponent<PhotonView>().IsMine || !PhotonNetwork.GetPhotonView(id).GetComponent<playerStat>()) continue;
+            if (!PhotonNetwork.GetPhotonView(id) || !PhotonNetwork.GetPhotonView(id).GetComponent<PhotonView>().IsMine || !PhotonNetwork.GetPhotonView(id).GetComponent<playerStat>()) continue;
             PhotonNetwork.GetPhotonView(id).GetComponent<playerStat>().changeMoney(moneyGive); // send money to all player stat that hit eneemy
             PhotonNetwork.GetPhotonView(id).GetComponent<playerStat>().addExp(expGive); // send exp to all player stat that hit eneemy
         }

@@ -106,6 +106,41 @@ public class EnemyTests
     }
 
     [Fact]
+    public void An_enemy_picks_its_next_patrol_point_at_most_every_2_s_with_two_clients()
+    {
+        Play.Enter("Alice");
+        Play.Join("Bob");
+        var target = typeof(Enemy).GetField("targetPos", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        var last = target.GetValue(Slime);
+        int since = 1000, shortest = 1000;
+        for (int frame = 0; frame < 60 * 20; frame++, since++)
+        {
+            Host.Step(1);
+            if (target.GetValue(Slime).Equals(last)) continue;
+            shortest = System.Math.Min(shortest, since);
+            (last, since) = (target.GetValue(Slime), 0);
+        }
+        Assert.True(shortest >= 119, "picked again after " + shortest + " frames");
+    }
+
+    [Fact]
+    public void A_hitter_who_left_the_room_does_not_stop_the_kill()
+    {
+        var a = Play.Enter("Alice");
+        var b = Play.Join("Bob");
+        Host.Use(a);
+        WalkToSlime();
+        Host.Use(b);
+        WalkToSlime();
+        Play.Run("click", "wait 0.4");
+        PhotonNetwork.LeaveRoom();
+        Host.Use(a);
+        KillSlime();
+        Assert.Null(Slime);
+        Assert.Equal((1010, 9), (Me.currentMoney, Bag.item_id));
+    }
+
+    [Fact]
     public void A_slime_sees_a_player_within_3_units_and_loses_it_beyond_5()
     {
         Play.Enter("Alice");

@@ -68,7 +68,7 @@ namespace Example
             ("devil_hell_lock", "Hell Lock", skillinfoStruct.skill_rarities.Epic, "A fire shot that rings its target with fire."),
             ("devil_lock_skill", "Devil Lock", skillinfoStruct.skill_rarities.Rare, "A grab that stuns."),
             ("devil_sniper_skill", "Devil Sniper", skillinfoStruct.skill_rarities.Legendary, "Aim for a second, then shoot."),
-            ("devourSkill", "Devour", skillinfoStruct.skill_rarities.Epic, "Heal from the hits you take."),
+            ("devourSkill", "Devour", skillinfoStruct.skill_rarities.Epic, "Take 15% less damage for a while."),
             ("dragonCrushSkill", "Dragon Crush", skillinfoStruct.skill_rarities.Epic, "Leap and crack the ground."),
             ("dragon_chrage_skill", "Dragon Charge", skillinfoStruct.skill_rarities.Rare, "Hold to charge, release to fire."),
             ("dragon_fire_skill", "Dragon Fire", skillinfoStruct.skill_rarities.Rare, "A fire ball that stuns."),

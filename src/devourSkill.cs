@@ -60,7 +60,7 @@ public class devourSkill : skillSet
 
    IEnumerator waitForDevour()
    {
-      pv.GetComponent<playerStat>().damageIncomingChange = -0.15f;
+      pv.GetComponent<playerStat>().damageIncomingChange = 0.85f;
 
       yield return new WaitForSeconds(duration);
 

@@ -100,7 +100,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void A_fall_kills_even_while_devour_turns_hits_into_healing()
+    public void A_fall_kills_even_while_devour_lessens_the_hits()
     {
         Play.Enter("Zeus", classSteps: 4);
         Play.Run("click OpenSkillList", "click Devour", "click EquipZ", "click SkillListBoard/Close", "press z", "hold s 2.5");

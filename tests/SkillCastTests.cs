@@ -119,11 +119,13 @@ public class SkillCastTests
     }
 
     [Fact]
-    public void J23_devour_turns_the_hits_the_caster_takes_into_healing()
+    public void J23_devour_takes_15_percent_off_the_hits_the_caster_takes()
     {
         Duel("Devour");
-        Cast("press z");
-        Assert.Equal(-0.15f, Player(a).damageIncomingChange);
+        Host.Use(b);
+        Equip("Slash", 0);
+        Cast("press z;client B;press z;wait 0.2");
+        Assert.Equal(200 - 0.85f * 10, Player(a).currenthp, 3);
         Assert.NotNull(Player(a, b).transform.Find("devour_particle(Clone)"));
         Cast("wait 3.1");
         Assert.Equal(1, Player(a).damageIncomingChange);

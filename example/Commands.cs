@@ -60,7 +60,7 @@ namespace Example
                 case "mouse":
                     var cam = Camera.main;
                     if (cam == null) return "no camera";
-                    input.mousePosition = cam.WorldToScreenPoint(new Vector3(Number(a1), Number(words[2])));
+                    input.mousePosition = (Vector2)cam.WorldToScreenPoint(new Vector3(Number(a1), Number(words[2])));
                     return "";
                 case "click":
                     Unfocus();

@@ -25,7 +25,7 @@ public class dragonCrushSkill : skillSet
       if (Input.GetKeyDown(keycode) && checkPlayerManaIsEnough() && !isCooldown && canCast)
       {
          // jump crash
-         Vector3 endPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+         Vector3 endPosition = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
          Vector3 startPosition = transform.position;
 
          StartCoroutine(jumpCrashWait(startPosition, endPosition, -0.2f));

@@ -86,12 +86,14 @@ public class SkillCastTests
     [InlineData("Teleport", "press z", 2, 2.05)]
     [InlineData("Swap", "press z", 2.05, 0)]
     [InlineData("Slime Eat", "press z;wait 3.5", 0, 0.83)]
+    [InlineData("Dragon Crush", "press z;wait 0.8", 2, 2.05)]
     public void J23_a_movement_skill_moves_the_players_on_every_client(string skill, string cast, float ax, float bx)
     {
         Duel(skill);
         Cast(cast + ";wait 0.1");
         Assert.Equal(ax, Player(a, b).transform.position.x, 1);
         Assert.Equal(bx, Player(b, b).transform.position.x, 1);
+        Assert.Equal(0, Player(a).transform.position.z);
     }
 
     [Fact]

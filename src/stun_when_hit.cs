@@ -13,7 +13,7 @@ public class stun_when_hit : MonoBehaviour
         {
             if (col.GetComponent<Enemy>() && col.GetComponent<PhotonView>().IsMine)
             {
-                col.GetComponent<PhotonView>().RPC("take_stun", RpcTarget.AllBuffered, time_stun);
+                col.GetComponent<PhotonView>().RPC("take_stun", RpcTarget.All, time_stun);
                 if (destroy_after_hit)
                 {
                     Destroy(this.gameObject);
@@ -41,7 +41,7 @@ public class stun_when_hit : MonoBehaviour
         {
             if (col.transform.GetComponent<Enemy>() && col.transform.GetComponent<PhotonView>().IsMine)
             {
-                col.transform.GetComponent<PhotonView>().RPC("take_stun", RpcTarget.AllBuffered, time_stun);
+                col.transform.GetComponent<PhotonView>().RPC("take_stun", RpcTarget.All, time_stun);
                 if (destroy_after_hit)
                 {
                     Destroy(this.gameObject);

@@ -22,6 +22,7 @@ public class shuriken_script : MonoBehaviour
         }
         else
         {
+            if (!PhotonNetwork.GetPhotonView(view_id_caster)) { Destroy(gameObject); return; }
             Vector2 user_pos = PhotonNetwork.GetPhotonView(view_id_caster).transform.position;
             if(Vector2.Distance(transform.position, user_pos) > 0.05f)
             {

@@ -133,10 +133,11 @@ namespace Example
                 dropOn = to.transform.childCount > 0 && to.transform.GetChild(0).childCount > 0 ? to.transform.GetChild(0).GetChild(0).gameObject : to;
             }
             var e = new PointerEventData(EventSystem.current) { delta = new Vector2(40, 0), pointerCurrentRaycast = new RaycastResult { gameObject = dropOn } };
-            from.GetComponent<IPointerDownHandler>()?.OnPointerDown(e);
-            from.GetComponent<IBeginDragHandler>()?.OnBeginDrag(e);
-            from.GetComponent<IDragHandler>().OnDrag(e);
-            from.GetComponent<IEndDragHandler>()?.OnEndDrag(e);
+            // the event system logs a handler that throws, as Unity does, and goes on
+            World.Safe(() => from.GetComponent<IPointerDownHandler>()?.OnPointerDown(e));
+            World.Safe(() => from.GetComponent<IBeginDragHandler>()?.OnBeginDrag(e));
+            World.Safe(() => from.GetComponent<IDragHandler>().OnDrag(e));
+            World.Safe(() => from.GetComponent<IEndDragHandler>()?.OnEndDrag(e));
             Host.Step(1);
             return "";
         }

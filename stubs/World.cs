@@ -161,7 +161,7 @@ namespace Stubs
             Debug.Log(e.GetType().Name + ": " + e.Message + at);
         }
 
-        internal static void Safe(Action a)
+        public static void Safe(Action a)
         {
             try { a(); } catch (Exception e) { LogException(e); }
         }

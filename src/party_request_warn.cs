@@ -49,7 +49,7 @@ public class party_request_warn:MonoBehaviour
     public void accept_function(int team_id , int player_view_id)
     {
         var pLIstm = FindObjectOfType<partyListMaster>();
-        if (!canClick && (pLIstm.count_of_member(team_id) >= 5)) return;
+        if (!canClick || (pLIstm.count_of_member(team_id) >= 5)) return;
         anim.Play("pop_down");
         canClick = false;
         if (pv.IsMine)
@@ -94,7 +94,7 @@ public class party_request_warn:MonoBehaviour
     public void acceptInviteFunction(int view_id , int team_id)
     {
         var pLIstm = FindObjectOfType<partyListMaster>();
-        if (!canClick && (pLIstm.count_of_member(team_id) >= 5)) return;
+        if (!canClick || (pLIstm.count_of_member(team_id) >= 5)) return;
         anim.Play("pop_down");
         canClick = false;
         if (pv.IsMine)

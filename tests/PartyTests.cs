@@ -50,7 +50,7 @@ public class PartyTests
         Assert.NotNull(Commands.Find("CreateOrJoinMenu"));
         Play.Run("type PartyNameField Alpha", "click Create", "client B", "click OpenParty", "click Alpha", "client A");
         Assert.Equal("Bob", Text("PartyRequestWarn/Title"));
-        Play.Run("click Accept");
+        Play.Run("click Accept", "click Accept");
 
         Play.Join("Carol");
         Play.Run("hold d 0.2", "click OpenParty");
@@ -61,7 +61,7 @@ public class PartyTests
 
         Play.Run("click Close", "click OpenParty", "click Carol", "client C");
         Assert.Equal("Invite you to join party", Text("PartyRequestWarn/TitleSecond"));
-        Play.Run("click Accept");
+        Play.Run("click Accept", "click Accept");
         Assert.Equal("Party Member (3/5)", Text("InPartyMenu/MemberCount"));
         Assert.Equal("Alpha#1 lead 1001 [1001 2001 3001] next 2 teams 1 1 1", State());
         Assert.Equal("Alpha(Leader)", Label("C", "Alice", "partyNameText").text);

@@ -52,6 +52,7 @@ public class skillListButton : MonoBehaviour
         uiPlayerScript = transform.root.GetComponent<uiPlayer>();
 
         button = GetComponent<Button>();
+        button.onClick.RemoveAllListeners();
         button.onClick.AddListener(()=>uiPlayerScript.onClickEachSkillListButton(GetComponent<skillListButton>()));
         transform.Find("icon").GetComponent<Image>().sprite = icon;
         transform.Find("skillName").GetComponent<TextMeshProUGUI>().text = skillName;

@@ -46,7 +46,7 @@ public class drag_n_drop : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndD
       }
       else
       {
-         if (eventData.pointerCurrentRaycast.gameObject.transform.parent.parent.GetComponent<slotInventory>())
+         if (eventData.pointerCurrentRaycast.gameObject.transform.parent.parent && eventData.pointerCurrentRaycast.gameObject.transform.parent.parent.GetComponent<slotInventory>())
          {
             if (!eventData.pointerCurrentRaycast.gameObject.transform.parent.parent.GetComponent<slotInventory>().isFull)
             {

@@ -150,6 +150,7 @@ public class party_system:MonoBehaviour
         var teamid = GetComponent<playerStat>().team_id;
         updateInvitePlayerContent();
         show_delete_party_for_leader();
+        leave_party_button.GetComponent<Button>().onClick.RemoveAllListeners();
         leave_party_button.GetComponent<Button>().onClick.AddListener(() => leave_button(pv.ViewID , player.team_id));
         foreach (var item in partyM.partyList)
         {
@@ -198,6 +199,7 @@ public class party_system:MonoBehaviour
         if(leader_id == pv.ViewID)
         {
             delete_party_button.SetActive(true);
+            delete_party_button.GetComponent<Button>().onClick.RemoveAllListeners();
             delete_party_button.GetComponent<Button>().onClick.AddListener(() => delete_party_button_func(player.team_id));    
         }
         else

@@ -21,7 +21,7 @@ public class seller : MonoBehaviour
     }
 
     private void OnTriggerEnter2D(Collider2D col) {
-        if(col.GetComponent<PhotonView>().IsMine){
+        if(col.tag == "Player" && col.GetComponent<PhotonView>().IsMine){
             col.GetComponent<uiPlayer>().setHintText("Press Space For Shopping");
             isTalking = true;
             targetCol = col;
@@ -29,7 +29,7 @@ public class seller : MonoBehaviour
     }
 
     private void OnTriggerExit2D(Collider2D col) {
-        if(col.GetComponent<PhotonView>().IsMine){
+        if(col.tag == "Player" && col.GetComponent<PhotonView>().IsMine){
             isTalking = false;
             col.GetComponent<uiPlayer>().hideHintText();
             targetCol = null;

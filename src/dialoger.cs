@@ -66,8 +66,8 @@ public class dialoger : MonoBehaviour
                     GameObject board = dialogCanvas.transform.Find("Frame").Find("board").gameObject;
 
     
-                    displayContentText(contentText[currentLine]);
                     board.transform.Find("ContentText").GetComponent<TextMeshProUGUI>().text = contentText[currentLine];
+                    displayContentText(contentText[currentLine]);
                 }
                 else
                 {  //end diallog

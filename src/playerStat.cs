@@ -232,7 +232,7 @@ public class playerStat : MonoBehaviour
         }
         currentExp += _exp;
 
-        while(currentExp > exp[level]){
+        while(level < 100 && currentExp > exp[level]){
             point++;
             level++;
             currentExp -= exp[level-1];

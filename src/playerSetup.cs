@@ -98,6 +98,7 @@ public class playerSetup : MonoBehaviour
     {
         textOnline.SetActive(true);
         textOnline.GetComponent<TextMeshPro>().text = context;
+        StopAllCoroutines();
         StartCoroutine(waitForSec(2f));
     }
 

@@ -85,17 +85,23 @@ public class EnemyTests
         Assert.Null(Play.Find<itemDrop>("item(Clone)"));
     }
 
+    /// <summary>Alice and Bob walk to the Slime, and Bob hits it once.</summary>
+    static void BobHitsTheSlimeBesideAlice(World a, World b)
+    {
+        Host.Use(a);
+        WalkToSlime();
+        Host.Use(b);
+        WalkToSlime();
+        Play.Run("click", "wait 0.4");
+    }
+
     [Fact]
     public void Money_and_exp_go_to_every_hitter_and_no_one_else()
     {
         var a = Play.Enter("Alice");
         var b = Play.Join("Bob");
         var c = Play.Join("Cleo");
-        Host.Use(a);
-        WalkToSlime();
-        Host.Use(b);
-        WalkToSlime();
-        Play.Run("click", "wait 0.4");
+        BobHitsTheSlimeBesideAlice(a, b);
         Host.Use(a);
         KillSlime();
         foreach (var (w, money) in new[] { (a, 1010), (b, 1010), (c, 1000) })
@@ -128,11 +134,7 @@ public class EnemyTests
     {
         var a = Play.Enter("Alice");
         var b = Play.Join("Bob");
-        Host.Use(a);
-        WalkToSlime();
-        Host.Use(b);
-        WalkToSlime();
-        Play.Run("click", "wait 0.4");
+        BobHitsTheSlimeBesideAlice(a, b);
         PhotonNetwork.LeaveRoom();
         Host.Use(a);
         KillSlime();
